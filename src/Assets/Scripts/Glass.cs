@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Glass : MonoBehaviour
+{
+    public float speed;
+}

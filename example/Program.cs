@@ -43,9 +43,9 @@ public static class Program
 
     public static Collider2D Ball(Color color)
     {
-        Collider2D ball = Tagged("Ball");
-        ball.gameObject.AddComponent<SpriteRenderer>().color = color;
-        return ball;
+        GameObject ball = new GameObject($"{color} ball") { tag = "Ball" };
+        ball.AddComponent<SpriteRenderer>().color = color;
+        return ball.AddComponent<Collider2D>();
     }
 
     // The glass meets a trigger: it enters it, and its lid leaves it.
@@ -74,7 +74,7 @@ public static class Program
         {
             Pass(glasses[0], col);
             Steps(4);
-            Console.WriteLine($"{col.tag}: score {score.score.text}; glass at {glass.position} turned {glass.eulerAngles.z}, lid {glass.GetChild(0).gameObject.activeSelf}, {glass.childCount - 1} balls");
+            Console.WriteLine($"{col.gameObject.name}: score {score.score.text}; glass at {glass.position} turned {glass.eulerAngles.z}, lid {glass.GetChild(0).gameObject.activeSelf}, {glass.childCount - 1} balls");
         }
         Steps(1000);
         Console.WriteLine($"{Time.time} s: level {score.level.text}");

@@ -92,8 +92,7 @@ public class GlassLid : MonoBehaviour {
             {
                 theShatteredGlass.transform.GetChild(i).GetComponent<SpriteRenderer>().color = transform.parent.gameObject.GetComponent<SpriteRenderer>().color; //color of the shattered glass cube
             }
-            GameObject theGlassToDestroy = transform.parent.gameObject;
-            theGlassToDestroy.SetActive(false);
+            transform.parent.gameObject.SetActive(false);
         }
     }
 }

@@ -50,7 +50,6 @@ public class Score : MonoBehaviour
         scoreOnGameOver.text = totalScore.ToString();
         levelOnGameOver.text = gameLevel.ToString();
         int bestScore = PlayerPrefs.GetInt("BestScore");
-        int bestlevel = PlayerPrefs.GetInt("HighestLevel");
         if (totalScore > bestScore)
         {
             PlayerPrefs.SetInt("BestScore", totalScore);
@@ -61,9 +60,7 @@ public class Score : MonoBehaviour
 
     public void GetBestScore()
     {
-        int theBestScore = PlayerPrefs.GetInt("BestScore");
         highScore.text = PlayerPrefs.GetInt("BestScore").ToString();
-        int theBestLevel = PlayerPrefs.GetInt("HighestLevel");
         highLevel.text = PlayerPrefs.GetInt("HighestLevel").ToString();
     }
 

@@ -37,9 +37,9 @@ public class Score : MonoBehaviour
 
     }
 
-    public void ScoreFunction(int getScore)
+    public void ScoreFunction(int points)
     {
-        totalScore = totalScore + getScore;
+        totalScore = totalScore + points;
         score.color = colors[Random.Range(0, colors.Length)];
         START_TEXT.color = colors[Random.Range(0, colors.Length)];
         score.text = totalScore.ToString();
